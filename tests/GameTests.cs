@@ -1,0 +1,109 @@
+// One test a job of the game, through the scripts joined as the example joins them. The
+// stand-in's statics are shared, so the tests run one at a time.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class GameTests
+{
+	static readonly Vector3 runButton = new Vector3(Screen.width / 2, Screen.height - 75, 0);
+
+	static StringWriter Play(bool script)
+	{
+		Program.Build(script);
+		Program.Send("Awake");
+		Program.Send("Start");
+		StringWriter output = new StringWriter();
+		Console.SetOut(output);
+		return output;
+	}
+
+	static List<Vector3> Positions(string name)
+	{
+		return GameObject.scene.FindAll(o => o.name == name).ConvertAll(o => o.transform.position);
+	}
+
+	// Whether a wall stands between the centre of cell (x, z) and that of its neighbour (x + dx, z + dz).
+	static bool Blocked(List<Vector3> walls, int x, int z, int dx, int dz)
+	{
+		float cx = x * 4 - 40, cz = z * 4 - 40;
+		return walls.Exists(w => (w.x - cx) * dz == (w.z - cz) * dx && (w.x - cx) * dx + (w.z - cz) * dz is > 0 and < 4);
+	}
+
+	static int Reachable(List<Vector3> walls)
+	{
+		bool[,] seen = new bool[20, 20];
+		Queue<(int, int)> queue = new Queue<(int, int)>();
+		seen[1, 1] = true;
+		queue.Enqueue((1, 1));
+		int count = 0;
+		while (queue.Count > 0)
+		{
+			(int x, int z) = queue.Dequeue();
+			count++;
+			foreach ((int dx, int dz) in new[] { (1, 0), (-1, 0), (0, 1), (0, -1) })
+			{
+				if (x + dx is >= 1 and <= 18 && z + dz is >= 1 and <= 18 && !seen[x + dx, z + dz] && !Blocked(walls, x, z, dx, dz))
+				{
+					seen[x + dx, z + dz] = true;
+					queue.Enqueue((x + dx, z + dz));
+				}
+			}
+		}
+		return count;
+	}
+
+	[Fact]
+	public void RunButtonUnpausesUnblursAndGoesToCountdown()
+	{
+		StringWriter output = Play(false);
+		Behaviour blur = (Behaviour)Program.objects[0].GetComponent("BlurEffect");
+		Program.Frame(new Vector3(runButton.x - 150, runButton.y, 0));
+		Assert.Contains("Box (20, 20, 760, 460) \"Description\"", output.ToString());
+		Assert.Contains("Button (300, 500, 200, 50) \"Run!\"", output.ToString());
+		Assert.Equal(0, Time.timeScale);
+		Assert.True(blur.enabled);
+
+		Program.Frame(runButton);
+		Assert.Equal(1, Time.timeScale);
+		Assert.False(blur.enabled);
+		output.GetStringBuilder().Clear();
+		Program.Frame(null);
+		Assert.Contains("\"Time: ", output.ToString());
+		Assert.DoesNotContain("Description", output.ToString());
+	}
+
+	[Fact]
+	public void CountdownShowsSecondsLeftSinceAwake()
+	{
+		Program.Build(false);
+		Time.time = 7;
+		Program.Send("Awake");
+		Program.Send("Start");
+		Program.Frame(runButton);
+		Program.Frame(null);
+		Program.Frame(null);
+		StringWriter output = new StringWriter();
+		Console.SetOut(output);
+		Program.Frame(null);
+		Assert.Contains("Label (375, 10, 100, 20) \"Time: 297\"", output.ToString());
+	}
+
+	[Fact]
+	public void CsharpGeneratorPausesAndBuildsAnOpenMazeWithFourBabules()
+	{
+		Play(false);
+		Assert.Equal(0, Time.timeScale);
+		List<Vector3> walls = Positions("Wall(Clone)");
+		Assert.Equal(18 * 18, Reachable(walls));
+		Assert.False(Blocked(walls, 1, 1, 0, -1));
+		Assert.False(Blocked(walls, 18, 18, 0, 1));
+		List<Vector3> babules = Positions("Babule(Clone)");
+		Assert.Equal(4, babules.Count);
+		Assert.All(babules, b => Assert.True(b.x % 4 == 0 && b.x is >= -36 and <= 32 && b.z % 4 == 0 && b.z is >= -36 and <= 32));
+	}
+}
