@@ -106,4 +106,37 @@ public class GameTests
 		Assert.Equal(4, babules.Count);
 		Assert.All(babules, b => Assert.True(b.x % 4 == 0 && b.x is >= -36 and <= 32 && b.z % 4 == 0 && b.z is >= -36 and <= 32));
 	}
+
+	[Fact]
+	public void ScriptGeneratorCarvesAnOpenMazeAndBuildsItsWalls()
+	{
+		Play(true);
+		MazeGenerator_script generator = (MazeGenerator_script)Program.objects[2].GetComponent("MazeGenerator_script");
+		int[] dx = { -1, 1, 0, 0 }, dz = { 0, 0, -1, 1 };  // the sides of wall bits 1, 2, 4 and 8
+		List<Vector3> expected = new List<Vector3>();
+		for (int x = 1; x < 19; x++)
+		{
+			for (int z = 1; z < 19; z++)
+			{
+				int cell = (int)generator.mazeArray[z * 20 + x];
+				Assert.Equal(0, cell & 48);
+				for (int dir = 0; dir < 4; dir++)
+				{
+					if ((cell & 1 << dir) != 0)
+					{
+						expected.Add(new Vector3(x * 4 - 40 + dx[dir] * 1.5f, 1.5f, z * 4 - 40 + dz[dir] * 1.5f));
+					}
+					else
+					{
+						Assert.Equal(0, (int)generator.mazeArray[(z + dz[dir]) * 20 + x + dx[dir]] & 1 << (dir ^ 1));
+					}
+				}
+			}
+		}
+		List<Vector3> walls = Positions("Wall(Clone)");
+		Assert.Equal(expected, walls);
+		Assert.Equal(18 * 18, Reachable(walls));
+		Assert.False(Blocked(walls, 1, 1, -1, 0));
+		Assert.False(Blocked(walls, 18, 18, 1, 0));
+	}
 }

@@ -14,9 +14,9 @@ public class MazeGenerator_script : UnityEngine.MonoBehaviour
 	public void CreateMaze()
 	{
 		int[] dx;
-		dx = new int[]{0, 0, -1, 1};
+		dx = new int[]{-1, 1, 0, 0};
 		int[] dy;
-		dy = new int[]{-1, 1, 0, 0};
+		dy = new int[]{0, 0, -1, 1};
 		UnityScript.Lang.Array frontier;
 		frontier = new UnityScript.Lang.Array(checked(20*20));
 		int cx;
@@ -80,11 +80,7 @@ public class MazeGenerator_script : UnityEngine.MonoBehaviour
 			mazeArray[checked(cy * 20 + cx)] = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(mazeArray[checked(cy * 20 + cx)]) & ~(1 << dir | 32);
 
 			int side;
-			side = dir;
-			if (side != 0)
-			{
-				side = 1;
-			}
+			side = dir ^ 1;
 			mazeArray[checked((cy + dy[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(dy, dir)]) * 20 + cx + dx[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(dx, dir)])] = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(mazeArray[checked((cy + dy[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(dy, dir)]) * 20 + cx + dx[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(dx, dir)])]) & ~(1 << side);
 
 			for (dir = 0; dir < 4; dir = checked(dir + 1))
@@ -99,7 +95,7 @@ public class MazeGenerator_script : UnityEngine.MonoBehaviour
 			}
 		}
 		mazeArray[20 + 1] = checked(Boo.Lang.Runtime.RuntimeServices.UnboxInt32(mazeArray[20 + 1]) & -2);
-		mazeArray[checked(20*19 - 1)] = checked(Boo.Lang.Runtime.RuntimeServices.UnboxInt32(mazeArray[checked(20*19 - 1)]) & -3);
+		mazeArray[checked(20*19 - 2)] = checked(Boo.Lang.Runtime.RuntimeServices.UnboxInt32(mazeArray[checked(20*19 - 2)]) & -3);
 	}
 
 	public void CreateWalls()
