@@ -139,4 +139,25 @@ public class GameTests
 		Assert.False(Blocked(walls, 1, 1, -1, 0));
 		Assert.False(Blocked(walls, 18, 18, 1, 0));
 	}
+
+	[Fact]
+	public void BabulesStandWhilePausedAndWanderOnceRunStarts()
+	{
+		Play(false);
+		List<Vector3> placed = Positions("Babule(Clone)");
+		Program.Frame(null);
+		Program.Frame(runButton);
+		Assert.Equal(placed, Positions("Babule(Clone)"));
+
+		Program.Frame(null);
+		Program.Frame(null);
+		List<Vector3> moved = Positions("Babule(Clone)");
+		for (int i = 0; i < 4; i++)
+		{
+			float[] distance = { Math.Abs(moved[i].x - placed[i].x), Math.Abs(moved[i].y - placed[i].y), Math.Abs(moved[i].z - placed[i].z) };
+			Array.Sort(distance);
+			Assert.True(distance[1] == 0 && (distance[2] == 0 || distance[2] == 2));
+		}
+		Assert.NotEqual(placed, moved);
+	}
 }

@@ -46,7 +46,15 @@ public class MazeGenerator_csharp_script : MonoBehaviour {
 		GenerateBabules();
 	}
 
-  private void ThinkForBaba(baba obj)
+  void Update()
+  {
+    ThinkForBaba(ref bab1);
+    ThinkForBaba(ref bab2);
+    ThinkForBaba(ref bab3);
+    ThinkForBaba(ref bab4);
+  }
+
+  private void ThinkForBaba(ref baba obj)
   {
     if(obj.bHavDestination)
     {
