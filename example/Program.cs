@@ -9,6 +9,7 @@ using UnityEngine;
 public static class Program
 {
 	public static List<GameObject> objects;  // the objects that the scene is built of
+	public static readonly Vector3 runButton = new Vector3(Screen.width / 2, Screen.height - 75, 0);  // the centre of UI_script's Run!
 
 	public static void Main(string[] args)
 	{
@@ -24,7 +25,6 @@ public static class Program
 		{
 			if (frame == 2)
 			{
-				Vector3 runButton = new Vector3(Screen.width / 2, Screen.height - 75, 0);
 				Console.WriteLine("Click at " + runButton);
 				Frame(runButton);
 				Console.WriteLine("timeScale " + Time.timeScale + ", BlurEffect enabled " + ((Behaviour)objects[0].GetComponent("BlurEffect")).enabled);

@@ -242,18 +242,23 @@ namespace UnityEngine
 
 		public static void Box(Rect position, string text)
 		{
-			Console.WriteLine("GUI Box " + position + " \"" + text + "\"");
+			Draw("Box", position, text);
 		}
 
 		public static void Label(Rect position, string text)
 		{
-			Console.WriteLine("GUI Label " + position + " \"" + text + "\"");
+			Draw("Label", position, text);
 		}
 
 		public static bool Button(Rect position, string text)
 		{
-			Console.WriteLine("GUI Button " + position + " \"" + text + "\"");
+			Draw("Button", position, text);
 			return click.HasValue && position.Contains(click.Value);
+		}
+
+		private static void Draw(string control, Rect position, string text)
+		{
+			Console.WriteLine("GUI " + control + " " + position + " \"" + text + "\"");
 		}
 	}
 }

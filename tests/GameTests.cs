@@ -10,8 +10,6 @@ using Xunit;
 
 public class GameTests
 {
-	static readonly Vector3 runButton = new Vector3(Screen.width / 2, Screen.height - 75, 0);
-
 	static StringWriter Play(bool script)
 	{
 		Program.Build(script);
@@ -62,13 +60,13 @@ public class GameTests
 	{
 		StringWriter output = Play(false);
 		Behaviour blur = (Behaviour)Program.objects[0].GetComponent("BlurEffect");
-		Program.Frame(new Vector3(runButton.x - 150, runButton.y, 0));
+		Program.Frame(new Vector3(Program.runButton.x - 150, Program.runButton.y, 0));
 		Assert.Contains("Box (20, 20, 760, 460) \"Description\"", output.ToString());
 		Assert.Contains("Button (300, 500, 200, 50) \"Run!\"", output.ToString());
 		Assert.Equal(0, Time.timeScale);
 		Assert.True(blur.enabled);
 
-		Program.Frame(runButton);
+		Program.Frame(Program.runButton);
 		Assert.Equal(1, Time.timeScale);
 		Assert.False(blur.enabled);
 		output.GetStringBuilder().Clear();
@@ -84,7 +82,7 @@ public class GameTests
 		Time.time = 7;
 		Program.Send("Awake");
 		Program.Send("Start");
-		Program.Frame(runButton);
+		Program.Frame(Program.runButton);
 		Program.Frame(null);
 		Program.Frame(null);
 		StringWriter output = new StringWriter();
@@ -146,7 +144,7 @@ public class GameTests
 		Play(false);
 		List<Vector3> placed = Positions("Babule(Clone)");
 		Program.Frame(null);
-		Program.Frame(runButton);
+		Program.Frame(Program.runButton);
 		Assert.Equal(placed, Positions("Babule(Clone)"));
 
 		Program.Frame(null);
