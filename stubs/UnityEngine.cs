@@ -119,6 +119,29 @@ namespace UnityEngine
 			return new Vector3(v.x * d, v.y * d, v.z * d);
 		}
 
+		public static Vector3 operator +(Vector3 a, Vector3 b)
+		{
+			return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+		}
+
+		public static bool operator ==(Vector3 a, Vector3 b)
+		{
+			return a.x == b.x && a.y == b.y && a.z == b.z;
+		}
+
+		public static bool operator !=(Vector3 a, Vector3 b)
+		{
+			return !(a == b);
+		}
+
+		// current moved by at most maxDistanceDelta on the straight line to target.
+		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
+		{
+			Vector3 way = target + -current;
+			float distance = (float)Math.Sqrt(way.x * way.x + way.y * way.y + way.z * way.z);
+			return distance <= maxDistanceDelta ? target : current + way * (maxDistanceDelta / distance);
+		}
+
 		public override string ToString()
 		{
 			return "(" + x.ToString("0.##") + ", " + y.ToString("0.##") + ", " + z.ToString("0.##") + ")";

@@ -142,6 +142,7 @@ public class GameTests
 	public void BabulesStandWhilePausedAndWanderOnceRunStarts()
 	{
 		Play(false);
+		GameObject.scene.Find(o => o.name == "Babule(Clone)").transform.position = new Vector3(32, -0.78f, 32);  // in the exit cell
 		List<Vector3> placed = Positions("Babule(Clone)");
 		Program.Frame(null);
 		Program.Frame(Program.runButton);
@@ -157,5 +158,21 @@ public class GameTests
 			Assert.True(distance[1] == 0 && (distance[2] == 0 || distance[2] == 2));
 		}
 		Assert.NotEqual(placed, moved);
+
+		// on from cell to cell, never through a wall nor out of the maze
+		List<Vector3> walls = Positions("Wall(Clone)");
+		for (int frame = 0; frame < 100; frame++)
+		{
+			List<Vector3> from = Positions("Babule(Clone)");
+			Program.Frame(null);
+			List<Vector3> to = Positions("Babule(Clone)");
+			for (int i = 0; i < 4; i++)
+			{
+				int x = (int)Math.Round(from[i].x / 4) + 10, z = (int)Math.Round(from[i].z / 4) + 10;
+				int dx = (int)Math.Round(to[i].x / 4) + 10 - x, dz = (int)Math.Round(to[i].z / 4) + 10 - z;
+				Assert.True(x + dx is >= 1 and <= 18 && z + dz is >= 1 and <= 18);
+				Assert.True(dx == 0 && dz == 0 || !Blocked(walls, x, z, dx, dz));
+			}
+		}
 	}
 }

@@ -16,7 +16,7 @@ public class MazeGenerator_csharp_script : MonoBehaviour {
 	{
 	  public GameObject bab;
 	  public bool bHavDestination;
-	  public Vector3 vecDestination;
+	  public Vector3 vecDestination;  // the centre of the next cell it walks to
 	}
 
 	private baba bab1;
@@ -58,7 +58,8 @@ public class MazeGenerator_csharp_script : MonoBehaviour {
   {
     if(obj.bHavDestination)
     {
-      obj.bab.transform.Translate(obj.vecDestination*Time.deltaTime);
+      obj.bab.transform.position = Vector3.MoveTowards(obj.bab.transform.position, obj.vecDestination, Time.deltaTime);
+      obj.bHavDestination = obj.bab.transform.position != obj.vecDestination;
     }
     else
     {
@@ -66,13 +67,13 @@ public class MazeGenerator_csharp_script : MonoBehaviour {
 
       xCell = ((int)(obj.bab.transform.position.x+40))/4;
       zCell = ((int)(obj.bab.transform.position.z+40))/4;
-      if ((maze[xCell+1, zCell] & 1) != 0) 
+      if ((maze[xCell, zCell] & 2) != 0 || (maze[xCell, zCell+1] & 0x20) != 0) 
       {
-        if ((maze[xCell-1, zCell] & 2) != 0)
+        if ((maze[xCell, zCell] & 1) != 0 || (maze[xCell, zCell-1] & 0x20) != 0)
         {
-          if ((maze[xCell, zCell+1] & 4) != 0)
+          if ((maze[xCell, zCell] & 8) != 0)
           {
-            if ((maze[xCell, zCell-1] & 8) != 0)
+            if ((maze[xCell, zCell] & 4) != 0)
             {
               return;
             }
@@ -81,6 +82,7 @@ public class MazeGenerator_csharp_script : MonoBehaviour {
             obj.vecDestination.x = -1.0f;
             obj.vecDestination.y = 0;
             obj.vecDestination.z = 0;
+            obj.vecDestination = obj.bab.transform.position + obj.vecDestination*4;
             return;
           }
 
@@ -88,6 +90,7 @@ public class MazeGenerator_csharp_script : MonoBehaviour {
           obj.vecDestination.x = 1.0f;
           obj.vecDestination.y = 0;
           obj.vecDestination.z = 0;
+          obj.vecDestination = obj.bab.transform.position + obj.vecDestination*4;
           return;
         }
 
@@ -95,6 +98,7 @@ public class MazeGenerator_csharp_script : MonoBehaviour {
         obj.vecDestination.x = 0;
         obj.vecDestination.y = 0;
         obj.vecDestination.z = -1.0f;
+        obj.vecDestination = obj.bab.transform.position + obj.vecDestination*4;
         return;
       }
 
@@ -102,6 +106,7 @@ public class MazeGenerator_csharp_script : MonoBehaviour {
       obj.vecDestination.x = 0;
       obj.vecDestination.y = 0;
       obj.vecDestination.z = 1.0f;
+      obj.vecDestination = obj.bab.transform.position + obj.vecDestination*4;
       
     }
   }
