@@ -29,10 +29,6 @@ public class MazeGenerator_script : UnityEngine.MonoBehaviour
 		count = 0;
 		int pick;
 		pick = default(int);
-		int packedX;
-		packedX = default(int);
-		int packedY;
-		packedY = default(int);
 
 		for (cx = 0; cx < 20; cx = checked(cx + 1))
 		{
@@ -65,10 +61,8 @@ public class MazeGenerator_script : UnityEngine.MonoBehaviour
 		while (count > 0)
 		{
 			pick = checked((int)(UnityEngine.Random.value * count));
-			packedX = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(frontier[pick]);
-			packedY = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(frontier[pick]);
-			cx = packedX >> 16;
-			cy = packedY & 65535;
+			cx = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(frontier[pick]) >> 16;
+			cy = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(frontier[pick]) & 65535;
 			count = checked(count - 1);
 			frontier[pick] = frontier[count];
 
@@ -155,9 +149,7 @@ public class MazeGenerator_script : UnityEngine.MonoBehaviour
 
 	public void Awake()
 	{
-		MazeGenerator_script generator;
-		generator = this;
-		generator.CreateMaze();
-		generator.CreateWalls();
+		CreateMaze();
+		CreateWalls();
 	}
 }
