@@ -202,7 +202,7 @@ public class MazeGenerator_csharp_script : MonoBehaviour {
       if ((maze[xmazegen + dx[dir], zmazegen + dz[dir]] & 0x10) != 0) 
       {
         // this neighbor is unvisited, so add it to the stack
-        stack[stackp++] = (((xmazegen + dx[dir])<<16))|((zmazegen + dz[dir]));
+        stack[stackp++] = ((xmazegen + dx[dir])<<16) | (zmazegen + dz[dir]);
         maze[xmazegen + dx[dir], zmazegen + dz[dir]] &= ~0x10;  // remove the visit marker
       }
     }
@@ -223,8 +223,8 @@ public class MazeGenerator_csharp_script : MonoBehaviour {
 
         // open wall between center cell and direction selected
         // also clears the solid bit on this cell and the opposite wall on the selected one
-        maze[xmazegen, zmazegen] &= ~((0x1<<(dir%0x20)) | 0x20);
-        maze[xmazegen + dx[dir], zmazegen + dz[dir]] &= ~(0x1<<((dir^1)%0x20));
+        maze[xmazegen, zmazegen] &= ~((0x1<<dir) | 0x20);
+        maze[xmazegen + dx[dir], zmazegen + dz[dir]] &= ~(0x1<<(dir^1));
         // dir^1 gives the opposite direction, [0x01, 0x02, 0x04, 0x08] => [0x02, 0x01, 0x08, 0x04]
 
       // add unvisited neighbors to the list
@@ -232,7 +232,7 @@ public class MazeGenerator_csharp_script : MonoBehaviour {
       {
         if ((maze[xmazegen + dx[dir], zmazegen + dz[dir]] & 0x10) != 0) 
         {
-          stack[stackp++] = (((xmazegen + dx[dir])<<16))|((zmazegen + dz[dir]));
+          stack[stackp++] = ((xmazegen + dx[dir])<<16) | (zmazegen + dz[dir]);
           maze[xmazegen + dx[dir], zmazegen + dz[dir]] &= ~0x10;    // remove the visit marker
         }
       }
